@@ -60,9 +60,13 @@ public static class Player
 			Input.acceleration = new Vector3(F(1), 0, -1);
 			return;
 		case "touch":
-			if (GameObject.FindGameObjectWithTag("Player") == null) return;
+			GameObject runner = GameObject.FindGameObjectWithTag("Player");
+			if (runner == null) {
+				Console.WriteLine("no runner in this scene");
+				return;
+			}
 			GameObject trigger = new GameObject(w[1]) { tag = w[2] };
-			Engine.Touch(GameObject.FindGameObjectWithTag("Player"), trigger.AddComponent<Collider>());
+			Engine.Touch(runner, trigger.AddComponent<Collider>());
 			// The runner has passed it: it takes no further part in the scene.
 			trigger.SetActive(false);
 			break;
@@ -81,7 +85,7 @@ public static class Player
 			Console.WriteLine($"camera at {eye.position} turned {eye.eulerAngles}");
 			foreach (Renderer r in UnityEngine.Object.FindObjectsOfType<Renderer>().Where(r => r.transform.parent == null))
 				Console.WriteLine($"seen {r.name} at {r.transform.position} turned {r.transform.eulerAngles}"
-					+ string.Concat(r.materials.Select(m => $" {m.name} alpha {m.color.a:F2}")));
+					+ string.Concat(r.materials.Select(mat => $" {mat.name} alpha {mat.color.a:F2}")));
 			return;
 		default:
 			Console.WriteLine("commands: wait S, click X Y, key NAME, steer V, tilt X, touch NAME TAG, press close, size W H, screen");

@@ -36,13 +36,10 @@ namespace UnityEngine
 			if (routine.MoveNext()) Wait((routine.Current as WaitForSeconds)?.seconds ?? 0, () => Step(routine));
 		}
 
-		static List<MonoBehaviour> Scripts() => objects.Where(g => g.activeInHierarchy)
-			.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-
 		/// <summary>Calls the method on every started script of an active object; the GUI matrix starts anew for each.</summary>
 		static void Run(string method)
 		{
-			foreach (MonoBehaviour s in Scripts().Where(s => s.started)) {
+			foreach (MonoBehaviour s in Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.started)) {
 				GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one);
 				Call(s, method);
 			}
@@ -62,7 +59,7 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			time += Time.deltaTime;
-			foreach (MonoBehaviour s in Scripts().Where(s => !s.started)) {
+			foreach (MonoBehaviour s in Object.FindObjectsOfType<MonoBehaviour>().Where(s => !s.started)) {
 				s.started = true;
 				Call(s, "Start");
 			}
@@ -80,8 +77,9 @@ namespace UnityEngine
 					if ((b.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
 					b.transform.position += v;
 				}
-				foreach (var (body, other) in contacts.ToList()) {
-					contacts.Remove((body, other));
+				var touched = contacts.ToList();
+				contacts.Clear();
+				foreach (var (body, other) in touched) {
 					foreach (MonoBehaviour s in body.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter", other);
 				}
 			}
