@@ -104,6 +104,7 @@ namespace UnityEngine
 				waiting.Clear();
 				contacts.Clear();
 				loaded = scenes[n].name;
+				System.Console.WriteLine($"scene {loaded} loaded");
 				scenes[n].build();
 			}
 		}
