@@ -129,9 +129,9 @@ public class LevelTests : Game
 	{
 		PlayerPrefs.SetFloat("best", 0);
 		controller.level = 1;
-		Mission(d => d.StartsWith("texture bluf") || d.StartsWith("texture redf"));
+		controller c = Mission(d => d.StartsWith("texture bluf") || d.StartsWith("texture redf"));
 		string target = Engine.drawn.First(d => d.Contains(" at 325,536")).Split('"')[1];
-		controller c = ToStart();
+		Play("wait 6");
 		for (int i = 1; i < int.Parse(target); i++) Assert.Contains("sound flag_ki_awaz", Play("touch Box004 flag"));
 		Play("wait 0.5");
 		Assert.Equal(1, controller.level);
@@ -144,16 +144,10 @@ public class LevelTests : Game
 		Assert.NotSame(c, Find<controller>());
 
 		c = Mission(d => d.StartsWith("label \"Survive for 4 Km\""));
-		ToStart();
+		Play("wait 6");
 		c.transform.position = new Vector3(0, 0, 87 + 1500 * 4);
 		Play("wait 0.04");
 		Assert.Equal(3, controller.level);
-	}
-
-	controller ToStart()
-	{
-		Play("wait 6");
-		return Find<controller>();
 	}
 
 	[Fact]
