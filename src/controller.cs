@@ -453,7 +453,7 @@ public class controller : MonoBehaviour
 			// The cooldown starts even when the hurdle name matches none of the three.
 			StartCoroutine (bahaal_karo());
 		}
-		if (other.gameObject.tag.Equals("panda")) {
+		if (other.gameObject.tag.Equals("panda") && !isgo) {
 			taqat = 0f;
 			iTween.ShakePosition (gameObject, Vector3.one, 1f);
 			asource.PlayOneShot (marne_ki_awaz);
@@ -482,7 +482,7 @@ public class controller : MonoBehaviour
 				awaz_de_di = true;
 				StartCoroutine (awaz_nikalo());
 			}
-		} else if (other.gameObject.tag.Equals("finish")) {
+		} else if (other.gameObject.tag.Equals("finish") && !isgo) {
 			StartCoroutine (game_over());
 		}
 	}

@@ -138,6 +138,9 @@ public class LevelTests : Game
 		Play("touch Box004 flag", "touch Box004 flag");
 		Assert.Equal(2, controller.level);
 		Assert.Contains("texture successs at 0,0 640x800", Engine.drawn);
+		Play("touch x panda", "touch x finish");
+		Assert.Equal(2, controller.level);
+		Assert.Contains("texture successs at 0,0 640x800", Engine.drawn);
 		string said = Play("wait 1");
 		Assert.Single(said.Split('\n'), l => l == "sound jeet_ki_awaz");
 		Assert.True(PlayerPrefs.GetFloat("best") > 0);
