@@ -57,14 +57,16 @@ public class menu : MonoBehaviour
 			// sind is 0 on the main menu and -1 on the quit panel; Escape on the panel returns to
 			// the menu, otherwise it opens the panel.
 			if (sind == -1) {
-				// ads is looked up by tag each frame until found, so these calls assume that
-				// object exists by the time Escape is pressed.
-				ads.SendMessage ("hideNativeAd");
-				ads.SendMessage ("showAdmobBanner");
+				if (ads != null) {
+					ads.SendMessage ("hideNativeAd");
+					ads.SendMessage ("showAdmobBanner");
+				}
 				sind = 0;
 			} else {
-				ads.SendMessage ("HideAdmobbanner");
-				ads.SendMessage ("showNativeAd");
+				if (ads != null) {
+					ads.SendMessage ("HideAdmobbanner");
+					ads.SendMessage ("showNativeAd");
+				}
 				sind--;
 			}
 				
@@ -148,8 +150,10 @@ public class menu : MonoBehaviour
 				}
 				if (GUI.Button (new Rect (1280 / 3 * 2 - 80/2 +240, 800 / 2  -80/2+ 150, 80, 80), string.Empty, no)) {
 
-					ads.SendMessage ("hideNativeAd");
-					ads.SendMessage ("showAdmobBanner");
+					if (ads != null) {
+						ads.SendMessage ("hideNativeAd");
+						ads.SendMessage ("showAdmobBanner");
+					}
 					asource.PlayOneShot (mclik);
 					sind = 0;
 				}

@@ -71,6 +71,15 @@ public class MenuTests : Game
 		Assert.Contains("texture title at 686,100 548x241", Engine.drawn);
 		Play("key Escape");
 		Assert.Contains("quit", Play("click 850 550"));
+
+		// A menu scene without the ad object.
+		Application.LoadLevel(0);
+		Play("wait 0.02");
+		GameObject.FindGameObjectWithTag("ishtehaar").SetActive(false);
+		Play("key Escape");
+		Assert.Contains("texture quit_bg at 541,-24 625x625", Engine.drawn);
+		Play("key Escape", "key Escape", "click 1090 550");
+		Assert.Contains("texture title at 686,100 548x241", Engine.drawn);
 	}
 
 	[Fact]
