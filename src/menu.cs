@@ -34,8 +34,10 @@ public class menu : MonoBehaviour
 	public Texture quitTxt;
 	public void Start()
 	{
-		// Restores normal time in case a previous scene left the game paused.
+		// Restores normal time and the stored sound setting in case a previous scene left the game
+		// paused, which also silences the listener.
 		Time.timeScale = 1;
+		AudioListener.volume = PlayerPrefs.GetInt ("sound") == 0 ? 1 : 0;
 		asource = GetComponent<AudioSource> ();
 	}
 

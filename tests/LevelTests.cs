@@ -182,5 +182,6 @@ public class LevelTests : Game
 		Play("wait 0.04", "key Escape", "click 840 500", "wait 0.02");
 		Assert.Equal("menu", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(1, AudioListener.volume);
 	}
 }
