@@ -39,8 +39,7 @@ public class bear_handle : MonoBehaviour
             float newZ = (this.transform.position.z - (Time.deltaTime * 8));
             Vector3 pos = this.transform.position;
             pos.z = newZ;
-            Vector3 newPos = pos;
-            this.transform.position = newPos;
+            this.transform.position = pos;
         }
         if (this.donee) {
             this.transform.LookAt(this.banda.transform);

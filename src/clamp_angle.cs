@@ -33,9 +33,8 @@ public class clamp_angle : MonoBehaviour
         eulerY.y = clampedY;
         this.transform.localEulerAngles = eulerY;
         // Roll is always forced to zero.
-        int zeroZ = 0;
         Vector3 eulerZ = this.transform.localEulerAngles;
-        eulerZ.z = zeroZ;
+        eulerZ.z = 0;
         this.transform.localEulerAngles = eulerZ;
     }
 
@@ -56,9 +55,8 @@ public class clamp_angle : MonoBehaviour
         Vector3 eulerY = this.transform.localEulerAngles;
         eulerY.y = clampedY;
         this.transform.localEulerAngles = eulerY;
-        int zeroZ = 0;
         Vector3 eulerZ = this.transform.localEulerAngles;
-        eulerZ.z = zeroZ;
+        eulerZ.z = 0;
         this.transform.localEulerAngles = eulerZ;
     }
 

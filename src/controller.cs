@@ -136,7 +136,7 @@ public class controller : MonoBehaviour
 	public virtual void Start ()
 	{
 		cnvs.SetActive(false);
-		asource = (AudioSource)GetComponent(typeof(AudioSource));
+		asource = GetComponent<AudioSource>();
 		fade_out ();
 		asource.PlayOneShot (countdown);
 		wnum = three3;
@@ -222,12 +222,9 @@ public class controller : MonoBehaviour
 	/// </summary>
 	public virtual void fade_out ()
 	{
-		int alpha = 1;
 		Color color = mat.color;
-		float newAlpha;
-		color.a = newAlpha = alpha;
-		Color newColor;
-		mat.color = newColor = color;
+		color.a = 1;
+		mat.color = color;
 		fin_fout = false;
 		fade = true;
 	}
@@ -238,12 +235,9 @@ public class controller : MonoBehaviour
 	/// </summary>
 	public virtual void fade_in ()
 	{
-		int alpha = 0;
 		Color color = mat.color;
-		float newAlpha;
-		color.a = newAlpha = alpha;
-		Color newColor;
-		mat.color = newColor = color;
+		color.a = 0;
+		mat.color = color;
 		fin_fout = true;
 		fade = true;
 	}
@@ -278,31 +272,23 @@ public class controller : MonoBehaviour
 				// moves it about 0.67 units and sets the yaw to 15 degrees.
 				float posX = transform.position.x + Input.GetAxis ("Horizontal") / 1.5f * rb.velocity.magnitude / 50f;
 				Vector3 position = transform.position;
-				float newX;
-				position.x = newX = posX;
-				Vector3 newPosition;
-				transform.position = newPosition = position;
+				position.x = posX;
+				transform.position = position;
 				float yaw = Input.GetAxis ("Horizontal") * 15f*rb.velocity.magnitude/50;
 				Vector3 angles = transform.eulerAngles;
-				float newYaw;
-				angles.y = newYaw = yaw;
-				Vector3 newAngles;
-				transform.eulerAngles = newAngles = angles;
+				angles.y = yaw;
+				transform.eulerAngles = angles;
 			} else {
 				// At speed 30 a full sideways tilt moves it 1 unit per frame and sets the yaw to
 				// 30 degrees. The yaw is set outright, not added to.
 				float posX = transform.position.x + Input.acceleration.normalized.x*rb.velocity.magnitude/30f;
 				Vector3 position = transform.position;
-				float newX;
-				position.x = newX = posX;
-				Vector3 newPosition;
-				transform.position = newPosition = position;
+				position.x = posX;
+				transform.position = position;
 				float yaw = Input.acceleration.normalized.x * 30f*rb.velocity.magnitude/30;
 				Vector3 angles = transform.eulerAngles;
-				float newYaw;
-				angles.y = newYaw = yaw;
-				Vector3 newAngles;
-				transform.eulerAngles = newAngles = angles;
+				angles.y = yaw;
+				transform.eulerAngles = angles;
 			}
 
 		}
@@ -346,10 +332,8 @@ public class controller : MonoBehaviour
 				} else {
 					float fadedAlpha = mat.color.a +0.075f;
 					Color fadedColor = mat.color;
-					float newAlpha;
-					fadedColor.a = newAlpha = fadedAlpha;
-					Color newColor;
-					mat.color = newColor = fadedColor;
+					fadedColor.a = fadedAlpha;
+					mat.color = fadedColor;
 				}
                 
 			} else if (mat.color.a <= 0f) {
@@ -357,10 +341,8 @@ public class controller : MonoBehaviour
 			} else {
 				float fadedAlpha = mat.color.a - .01f;
 				Color fadedColor = mat.color;
-				float newAlpha;
-				fadedColor.a = newAlpha = fadedAlpha;
-				Color newColor;
-				mat.color = newColor = fadedColor;
+				fadedColor.a = fadedAlpha;
+				mat.color = fadedColor;
 			}
             
 		}

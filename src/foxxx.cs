@@ -29,13 +29,11 @@ public class foxxx : MonoBehaviour
 	{
 		Debug.DrawRay(transform.TransformPoint(Vector3.up * .2f), Vector3.down * 100f, Color.green);
 		Physics.Raycast(transform.TransformPoint(Vector3.up * .2f), Vector3.down, out Hit, 100f);
-		if (Hit.transform != null && (Hit.transform).name.Equals("Terrain")) {
+		if (Hit.transform != null && Hit.transform.name.Equals("Terrain")) {
 			float groundY = Hit.point.y;
 			Vector3 position = transform.position;
-			float newY;
-			position.y = newY = groundY;
-			Vector3 newPosition;
-			transform.position = newPosition = position;
+			position.y = groundY;
+			transform.position = position;
 		}
 	}
 	
@@ -53,17 +51,12 @@ public class foxxx : MonoBehaviour
 		// Keeps the chaser within 10 units of mard sideways.
 		float clampedX = Mathf.Clamp(transform.position.x, mard.transform.position.x - 10f, mard.transform.position.x + 10f);
 		Vector3 position = transform.position;
-		float forwardZ;
-		float newX;
-		position.x = newX = clampedX;
-		Vector3 newPosition;
-		transform.position = newPosition = position;
-		forwardZ = transform.position.z + Time.deltaTime * speed;
+		position.x = clampedX;
+		transform.position = position;
+		float forwardZ = transform.position.z + Time.deltaTime * speed;
 		Vector3 movedPosition = transform.position;
-		float newZ;
-		movedPosition.z = newZ = forwardZ;
-		Vector3 finalPosition;
-		transform.position = finalPosition = movedPosition;
+		movedPosition.z = forwardZ;
+		transform.position = movedPosition;
 	}
 	// Main function of Mono behaviour
 	public virtual void Main ()

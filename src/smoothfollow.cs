@@ -54,8 +54,7 @@ public class SmoothFollow : MonoBehaviour
         // Height is replaced after positioning so it follows its own damping instead of the
         // target's y.
         v.y = currentHeight;
-        Vector3 local_v = v;
-        this.transform.position = local_v;
+        this.transform.position = v;
         this.transform.LookAt(this.target);
     }
 
