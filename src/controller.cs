@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -495,8 +494,8 @@ public class controller : MonoBehaviour
 			} else {
 				GUI.DrawTexture(new Rect(0f, 400f, 640f, 232f), gover);
 				GUI.DrawTexture(new Rect(640f, 400f, 640f, 232f), gover);
-				GUI.Label(new Rect(160f, 580f, 40f, 20f), RuntimeServices.op_Addition("STARTING IN ", tame.ToString("F0")), new_ls);
-				GUI.Label(new Rect(800f, 580f, 40f, 20f), RuntimeServices.op_Addition("STARTING IN ", tame.ToString("F0")), new_ls);
+				GUI.Label(new Rect(160f, 580f, 40f, 20f), "STARTING IN " + tame.ToString("F0"), new_ls);
+				GUI.Label(new Rect(800f, 580f, 40f, 20f), "STARTING IN " + tame.ToString("F0"), new_ls);
 			}
             
 		} else if (isgp) {
@@ -522,17 +521,17 @@ public class controller : MonoBehaviour
 		} else if (shuru_kar_dia) {
 			lvl_txt.text = level.ToString();
 			// The displayed speed is velocity/3, so 30 units/s shows "10.0 Km/h".
-			speed_txt.text = RuntimeServices.op_Addition((speed / 3f).ToString("F1"), " Km/h");
-			dis_txt.text = RuntimeServices.op_Addition(dis.ToString("F1"), " Km");
-			health_txt.text = RuntimeServices.op_Addition(taqat.ToString("F0"), "%");
+			speed_txt.text = (speed / 3f).ToString("F1") + " Km/h";
+			dis_txt.text = dis.ToString("F1") + " Km";
+			health_txt.text = taqat.ToString("F0") + "%";
 			if (mode == 0) {
-				msn_dis_txt.text = RuntimeServices.op_Addition(target.ToString(), " Km");
+				msn_dis_txt.text = target.ToString() + " Km";
 				
 			} else if (mode == 1) {
-				msn_blue_txt.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(blue_count, " / "), target_blue);
+				msn_blue_txt.text = blue_count + " / " + target_blue;
 				
 			} else if (mode == 2) {
-				msn_red_txt.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(red_count, " / "), target_red);
+				msn_red_txt.text = red_count + " / " + target_red;
 				
 			}
             
@@ -550,8 +549,8 @@ public class controller : MonoBehaviour
 			GUI.DrawTexture(new Rect(271f, 650f, 97f, 129f), wnum);
 			GUI.DrawTexture(new Rect(911f, 650f, 97f, 129f), wnum);
 			if (mode == 0) {
-				GUI.Label(new Rect(160f, 525f, 40f, 20f), RuntimeServices.op_Addition(RuntimeServices.op_Addition("Survive for ", target.ToString()), " Km"), new_ls);
-				GUI.Label(new Rect(800f, 525f, 40f, 20f), RuntimeServices.op_Addition(RuntimeServices.op_Addition("Survive for ", target.ToString()), " Km"), new_ls);
+				GUI.Label(new Rect(160f, 525f, 40f, 20f), "Survive for " + target.ToString() + " Km", new_ls);
+				GUI.Label(new Rect(800f, 525f, 40f, 20f), "Survive for " + target.ToString() + " Km", new_ls);
 			} else if (mode == 1) {
 				GUI.DrawTexture(new Rect(275f, 525f, 36f, 42f), bluf);
 				GUI.DrawTexture(new Rect(915f, 525f, 36f, 42f), bluf);
