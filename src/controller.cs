@@ -479,7 +479,7 @@ public class controller : MonoBehaviour
 		// At 1920x1080 the scale is 1.5 x 1.35, so the layout stretches unevenly.
 		float scaleX = Screen.width / native_width;
 		float scaleY = Screen.height / native_height;
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, new Vector3(scaleX, scaleY, 1f));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scaleX, scaleY, 1f));
 		// Priority order: win or game over, pause, running HUD, "ready", "go", then the start
 		// screen.
 		if (isgo) {

@@ -93,7 +93,7 @@ public class menu : MonoBehaviour
 		float sy = Screen.height /native_height;
 		// The GUI is laid out on a fixed 1280x800 canvas and scaled per axis, so on a 2560x1600
 		// screen sx = sy = 2 and every rect below doubles.
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(sx,sy,1));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(sx,sy,1));
 
 		// While the privacy panel is open, nothing here is drawn, so its canvas owns all input.
 		if (!pp) {
