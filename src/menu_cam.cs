@@ -6,13 +6,13 @@ public class menu_cam : MonoBehaviour {
 	public GameObject lawaris1;
 	public GameObject lawaris2;
 
-	Vector3 temp1;
-	Vector3 temp2;
+	Vector3 lawaris1_start;
+	Vector3 lawaris2_start;
 	public void Start()
 	{
 		// Start positions are captured once so each reset restores the same layout.
-		temp1 = lawaris1.transform.position;
-		temp2 = lawaris2.transform.position;
+		lawaris1_start = lawaris1.transform.position;
+		lawaris2_start = lawaris2.transform.position;
 	}
 
 	public void Update () {
@@ -25,9 +25,9 @@ public class menu_cam : MonoBehaviour {
 			Debug.Log ("sdadasfaasfa");
 			lat.transform.parent.gameObject.transform.position = new Vector3 (1643, -494.95f, -4440);
 			lat.transform.parent.gameObject.GetComponent<Rigidbody> ().velocity = Vector3.zero;
-			lawaris1.transform.position = temp1 ;
+			lawaris1.transform.position = lawaris1_start ;
 			lawaris1.GetComponent<Rigidbody> ().velocity = Vector3.zero;
-			lawaris2.transform.position = temp2;
+			lawaris2.transform.position = lawaris2_start;
 			lawaris2.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 
 		}
