@@ -314,8 +314,8 @@ public class controller : MonoBehaviour
 				Application.LoadLevel(Application.loadedLevelName);
 			}
 		}
-		// Setting timeScale to 0 also stalls physics and every WaitForSeconds. In the shown code,
-		// only the pause menu's restart button sets it back to 1.
+		// Setting timeScale to 0 also stalls physics and every WaitForSeconds. The pause menu's
+		// restart button sets it back to 1, and its menu button loads the menu, which does too.
 		if (Input.GetKeyUp(KeyCode.Escape) && !isgo && !isgp) {
 			if (ads != null) {
 				ads.SendMessage("showNativeAd");

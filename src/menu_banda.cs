@@ -21,7 +21,7 @@ public class menu_banda : MonoBehaviour {
 		// Keeps the demo vehicle a fixed val2 above whatever ground lies within 100 units below
 		// it.
 		Physics.Raycast (transform.position, Vector3.down, out hit, 100);
-		// hit keeps its last value when the ray misses, so a stale hit can still move the vehicle.
+		// On a miss the hit is empty, so the vehicle keeps its height.
 		if (hit.transform != null) {
 			transform.localPosition = new Vector3 (transform.localPosition.x,  hit.point.y + val2, transform.localPosition.z);
 		}
