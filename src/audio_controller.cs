@@ -9,7 +9,7 @@ public class audio_controller : MonoBehaviour
     }
 
     public virtual void Start() {
-        this.al = ((AudioListener)this.GetComponent("Audio Listener"));
+        this.al = (AudioListener)this.GetComponent("Audio Listener");
     }
 
     public virtual void Update() {
